@@ -56,7 +56,7 @@ public class Bird
         isDead = true;
         //...tell the Animator about it...
         anim.SetTrigger("Die");
-        SceneManager.instance.IsGameOver();
+        SceneManager.Instance.IsGameOver();
 
 
     }

@@ -12,7 +12,7 @@ public class Column : MonoBehaviour
         if(other.GetComponent<Bird>() != null )
         {
             //Adds one to the player's score.
-            SceneManager.instance.AddScored();
+            SceneManager.Instance.AddScored();
         }
     }
 }

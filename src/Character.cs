@@ -44,6 +44,7 @@ public class Character : MonoBehaviour
 		controller = GetComponent<Controller2D> ();
 		animator = GetComponent<Animator>();
 		
+		gravity = -(2 * maxJumpHeight) / Mathf.Pow (timeToJumpApex, 2);
 		maxJumpVelocity = Mathf.Abs (gravity) * timeToJumpApex;
 		// The formula is sqrt(2·|gravity|·minJumpHeight); with |gravity| 10 and height 1 that is
 		// about 4.47.

@@ -58,7 +58,7 @@ public class GenericPool : MonoBehaviour
 	{
 		timeSinceLastSpawned += Time.deltaTime;
 		// Spawning stops at game over, but the timer keeps running.
-		if(!SceneManager.instance.gameOver && timeSinceLastSpawned >= currentSpawnRate)
+		if(!SceneManager.Instance.gameOver && timeSinceLastSpawned >= currentSpawnRate)
 		{
 			float totalSpawnRouletteSize = 0.0f;
 			for (int i = 0; i < spawns.Length; i++)

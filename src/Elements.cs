@@ -1,0 +1,5 @@
+public enum Elements
+{
+	Fire,
+	Water
+}

@@ -1,0 +1,8 @@
+public enum SoundType
+{
+	DestroyWall,
+	MissWall,
+	FirePower,
+	IcePower,
+	TransferPowerAudio
+}

@@ -1,0 +1,10 @@
+namespace UnityEngine.PostProcessing
+{
+    public static class GraphicsUtils
+    {
+        public static void Destroy(Object obj)
+        {
+            Object.Destroy(obj);
+        }
+    }
+}

@@ -106,7 +106,10 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     BoxCollider2D a = colliders[i], b = colliders[j];
-                    if (a.gameObject == b.gameObject || !a.bounds.Overlaps(b.bounds) || !now.Add((a, b)) || touching.Contains((a, b)))
+                    if (a.gameObject == b.gameObject || !a.bounds.Overlaps(b.bounds))
+                        continue;
+                    now.Add((a, b));
+                    if (touching.Contains((a, b)))
                         continue;
                     if (a.isTrigger || b.isTrigger)
                     {

@@ -61,7 +61,7 @@ public static class Program
         Console.WriteLine("bullets " + string.Join(" ", InPlay<BulletCB>().Select(bullet => bullet.Power + At(bullet.transform)))
             + "  walls " + string.Join(" ", InPlay<BreakableWall>().Select(wall => wall.Power + At(wall.transform)))
             + "  stalactites " + string.Join(" ", InPlay<EstalactiteCB>().Select(stalactite => At(stalactite.transform)))
-            + "  bricks " + bricks.Count + (bricks.Count > 0 ? $" around ({bricks.Average(p => p.x):0.0},{bricks.Average(p => p.y):0.0})" : ""));
+            + "  bricks " + bricks.Count + (bricks.Count > 0 ? $" around ({bricks.Average(p => p.x):0.0},{bricks.Average(p => p.y):0.0}) alpha {InPlay<Fadeable>().First().GetComponent<Renderer>().material.color.a:0.00}" : ""));
     }
 
     // Pooled objects wait at x = -100 and broken walls are moved 200 to the left: those are out of play.

@@ -35,7 +35,7 @@ public class Fadeable : MonoBehaviour
 		}
 		
 		Material material = gameObject.GetComponent<Renderer>().material;
-		if(material != null && material.HasProperty("color"))
+		if(material != null && material.HasProperty("_Color"))
 		{
 			try
 			{

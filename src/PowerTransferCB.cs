@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -46,15 +47,16 @@ public class PowerTransferCB : MonoBehaviour
         }
     }
 
-    public void RotateObject(Quaternion startRot, Quaternion endRot, float rotateTime)
+    public IEnumerator RotateObject(Quaternion startRot, Quaternion endRot, float rotateTime)
     {
         double i = 0.0;
         double rate = 1.0 / rotateTime;
-        // The whole loop runs inside one call and one frame, so only the final rotation is seen.
+        // Run as a coroutine: each step waits a frame, so the rotation eases over rotateTime seconds.
         while (i < 1.0)
         {
             i += Time.deltaTime * rate;
             transform.rotation = Quaternion.Lerp(startRot, endRot, Mathf.SmoothStep(0f, 1f, (float)i));
+            yield return null;
         }
     }
 
@@ -66,7 +68,7 @@ public class PowerTransferCB : MonoBehaviour
             {
                 balls[i].go.ps.Stop();
             }
-            Destroy(balls[i].go);
+            Destroy(balls[i].go.gameObject);
         }
         // SceneManager is told the transfer is over before the state is reset.
         SceneManager.Instance.finishTransition();

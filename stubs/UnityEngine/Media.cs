@@ -40,7 +40,8 @@ namespace UnityEngine
             color = source?.color ?? Color.white;
         }
 
-        public bool HasProperty(string propertyName) => propertyName == "color";
+        // material.color is the shader property _Color, as in the standard shaders.
+        public bool HasProperty(string propertyName) => propertyName == "_Color";
     }
 
     // A shader exists once the host makes it.

@@ -57,11 +57,11 @@ public static class Program
         }
         Bird bird = Object.FindObjectOfType<Bird>();
         Console.WriteLine($"Bird at {At(bird.transform)} last trigger {bird.GetComponent<Animator>().LastTrigger ?? "none"}");
-        List<Vector3> bricks = InPlay<Fadeable>().Select(brick => brick.transform.position).ToList();
+        List<Fadeable> bricks = InPlay<Fadeable>().ToList();
         Console.WriteLine("bullets " + string.Join(" ", InPlay<BulletCB>().Select(bullet => bullet.Power + At(bullet.transform)))
             + "  walls " + string.Join(" ", InPlay<BreakableWall>().Select(wall => wall.Power + At(wall.transform)))
             + "  stalactites " + string.Join(" ", InPlay<EstalactiteCB>().Select(stalactite => At(stalactite.transform)))
-            + "  bricks " + bricks.Count + (bricks.Count > 0 ? $" around ({bricks.Average(p => p.x):0.0},{bricks.Average(p => p.y):0.0}) alpha {InPlay<Fadeable>().First().GetComponent<Renderer>().material.color.a:0.00}" : ""));
+            + "  bricks " + bricks.Count + (bricks.Count > 0 ? $" around ({bricks.Average(brick => brick.transform.position.x):0.0},{bricks.Average(brick => brick.transform.position.y):0.0}) alpha {bricks[0].GetComponent<Renderer>().material.color.a:0.00}" : ""));
     }
 
     // Pooled objects wait at x = -100 and broken walls are moved 200 to the left: those are out of play.

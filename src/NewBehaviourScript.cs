@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The class name differs from the file name, and the component has no behaviour.
+/// Empty component; Start and Update do nothing.
 /// </summary>
 public class NewBehaviourScript : MonoBehaviour
 {

@@ -119,24 +119,24 @@ public class Character : MonoBehaviour
 		// The cooldown counts down in Update, and a cast resets it to PowerDelayToNext.
 		if (LastTimePowerCasted <= 0)
 		{
-			GameObject BulletPrefab;
+			GameObject bullet;
 			//Instancio a bala.
 			if (Power == Elements.Fire)
 			{
-				BulletPrefab = Instantiate(SceneManager.Instance.FirePowerPrefab, SceneManager.Instance.PowerHolder);
+				bullet = Instantiate(SceneManager.Instance.FirePowerPrefab, SceneManager.Instance.PowerHolder);
 				SoundManager.Instance.PlaySound(SoundType.FirePower);
 			}
 			
 			else
 			{
 				// Any power other than Fire fires the ice prefab.
-				BulletPrefab = Instantiate(SceneManager.Instance.IcePowerPrefab, SceneManager.Instance.PowerHolder);
+				bullet = Instantiate(SceneManager.Instance.IcePowerPrefab, SceneManager.Instance.PowerHolder);
 				SoundManager.Instance.PlaySound(SoundType.IcePower);
 			}
 			
 			//Coloco na posicao do jogador.
-			BulletPrefab.transform.transform.position = Target.position;
-			BulletPrefab.GetComponent<BulletCB>().setElementType(Power);
+			bullet.transform.position = Target.position;
+			bullet.GetComponent<BulletCB>().setElementType(Power);
 			LastTimePowerCasted = SceneManager.Instance.PowerDelayToNext;
 			Debug.Log("Teste2");
 		}
@@ -166,8 +166,8 @@ public class Character : MonoBehaviour
 		float targetVelocityY = directionalInput.y * moveSpeed;
 		// Both axes ease toward input times moveSpeed using the grounded time, so vertical input
 		// steers too.
-		velocity.x = Mathf.SmoothDamp (velocity.x, targetVelocityX, ref velocityXSmoothing, (accelerationTimeGrounded));
-		velocity.y = Mathf.SmoothDamp (velocity.y, targetVelocityY, ref velocityYSmoothing, (accelerationTimeGrounded));
+		velocity.x = Mathf.SmoothDamp (velocity.x, targetVelocityX, ref velocityXSmoothing, accelerationTimeGrounded);
+		velocity.y = Mathf.SmoothDamp (velocity.y, targetVelocityY, ref velocityYSmoothing, accelerationTimeGrounded);
 	}
 
 	private void OnTriggerEnter2D(Collider2D coll)

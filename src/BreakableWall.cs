@@ -48,7 +48,7 @@ public class BreakableWall : MonoBehaviour
 			brick[i] = Instantiate(brickPrefab);
 			
 			// Position the brick
-			brick[i].GetComponent<Transform>().position = new Vector2(transform.position.x + Random.Range(0f, 1f) * boxCollider2D.size.x, transform.position.y + (float) i / ((float) number) * boxCollider2D.size.y);
+			brick[i].GetComponent<Transform>().position = new Vector2(transform.position.x + Random.Range(0f, 1f) * boxCollider2D.size.x, transform.position.y + (float) i / number * boxCollider2D.size.y);
 			
 			brick[i].GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(0.3f, 0.7f) * 500, Random.Range(-0.2f, 0.5f) * 400));
 			brick[i].GetComponent<Fadeable>().startFading();
